@@ -45,7 +45,7 @@ public class GameManager : MonoBehaviour
         }
         DontDestroyOnLoad(gameObject); // не уничтожать при переходе между сценами
 
-        filePath = Application.persistentDataPath;
+        filePath = Application.persistentDataPath + "/";
         // Loading and audio setup are skipped when the surviving instance's IsReturn is 1.
         if (Instance.IsReturn != 1)
         {

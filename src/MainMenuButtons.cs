@@ -60,6 +60,7 @@ public class MainMenuButtons : MonoBehaviour
 
 		CarId = GameManager.Instance.CarId;
 		CarImageChange();
+		CarCostText.Instance.CarCost = GameManager.Instance.CarCost[CarId];
 		HideBuyButton();
 
 		GameManager.Instance.ClickSound();
@@ -211,6 +212,7 @@ public class MainMenuButtons : MonoBehaviour
 	public void AdminCars()
 	{
 		GameManager.Instance.CarId = 0;
+		CarId = 0;
 
 		GameManager.Instance.CarBuy[1] = 0;
         GameManager.Instance.CarBuy[2] = 0;
