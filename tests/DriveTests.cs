@@ -140,11 +140,13 @@ public class DriveTests : GameTest
         Assert.Contains("WatchToPlayFunc", Screen);
         Assert.Contains("ad shown: rewarded video", Do("WatchToPlayFunc"));
         Assert.False(AdMob.Instance.IsRewardedVideoLoaded());
+        // Back before the start road's obstacle at 60, which is ignored.
         Car.z = 58;
         Do("wait 1");
         Assert.Equal(1f, Time.timeScale);
         Assert.DoesNotContain("YOU CRASHED", Screen);
         Assert.Equal(0.5f, Car.transform.position.y);
+        // Past 90 with a video loaded, only the lost last life hides the continue.
         Do("wait 1.7");
         AdMob.Instance.RequestRewardedVideo();
         DropUnderTheRoad();
