@@ -212,11 +212,12 @@ public static class Play
         }
         for (int i = 0; i < things.Length; i += 3)
         {
-            var thing = Make(things[i] == 0 ? "Coin" : "Lose", piece, things[i + 1], 0.5f, things[i + 2]);
+            bool coin = things[i] == 0;
+            var thing = Make(coin ? "Coin" : "Lose", piece, things[i + 1], 0.5f, things[i + 2]);
             var box = thing.AddComponent<BoxCollider>();
             box.isTrigger = true;
-            box.size = things[i] == 0 ? new Vector3(0.5f, 0.5f, 0.5f) : new Vector3(0.8f, 1, 0.5f);
-            if (things[i] == 0)
+            box.size = coin ? new Vector3(0.5f, 0.5f, 0.5f) : new Vector3(0.8f, 1, 0.5f);
+            if (coin)
                 thing.AddComponent<Coins>();
         }
         return piece;
