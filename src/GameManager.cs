@@ -63,15 +63,14 @@ public class GameManager : MonoBehaviour
             {
                 System.IO.StreamReader sr = new System.IO.StreamReader(filePath + "settings" + ".xml");
                 string s = sr.ReadLine();
-                // Lines are read in the order Save writes them; a missing or non-numeric value on
-                // the first three lines makes int.Parse throw, while a missing fourth line leaves
-                // CarId at 0.
-                is_sound = int.Parse(s); s = sr.ReadLine();
-                Gold = int.Parse(s); s = sr.ReadLine();
-                MaxDistance = int.Parse(s); s = sr.ReadLine();
+                // Lines are read in the order Save writes them; a missing or non-numeric value
+                // reads as 0, so a truncated file still loads.
+                int.TryParse(s, out is_sound); s = sr.ReadLine();
+                int.TryParse(s, out Gold); s = sr.ReadLine();
+                int.TryParse(s, out MaxDistance); s = sr.ReadLine();
                 if (s != null)
                 {
-                    CarId = int.Parse(s);
+                    int.TryParse(s, out CarId);
                 }
                 if (s == null)
                 {
@@ -116,12 +115,12 @@ public class GameManager : MonoBehaviour
             {
                 System.IO.StreamReader sr = new System.IO.StreamReader(filePath + "Cars" + ".xml");
                 string s = sr.ReadLine();
-                CarBuy[1] = int.Parse(s); s = sr.ReadLine();
-                CarBuy[2] = int.Parse(s); s = sr.ReadLine();
-                // A missing third line leaves car 3 unbought instead of throwing.
+                int.TryParse(s, out CarBuy[1]); s = sr.ReadLine();
+                int.TryParse(s, out CarBuy[2]); s = sr.ReadLine();
+                // A missing or non-numeric line leaves that car unbought instead of throwing.
                 if (s != null)
                 {
-                    CarBuy[3] = int.Parse(s);
+                    int.TryParse(s, out CarBuy[3]);
                 }
                 if (s == null)
                 {

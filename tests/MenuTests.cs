@@ -32,6 +32,8 @@ public class MenuTests : GameTest
         Launch("1\n50\n7\n", "1\n1\n");
         Assert.Equal(0, Game.CarId);
         Assert.Equal(new[] { 1, 1, 1, 0 }, Game.CarBuy);
+        Launch("1\n50\n");
+        Assert.StartsWith("texts: 50 | RECORD: 0\npictures: Car01 SoundOn\n", Screen);
     }
 
     [Fact]
