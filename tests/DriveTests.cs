@@ -131,7 +131,11 @@ public class DriveTests : GameTest
         Do("wait 1");
     }
 
-    static void DropUnderTheRoad() => Car.transform.position = new Vector3(0, 0, Car.z);
+    void CrashUnderTheRoad()
+    {
+        Car.transform.position = new Vector3(0, 0, Car.z);
+        Do("wait 0.5");
+    }
 
     [Fact]
     public void RewardedVideoContinuesTheRunUnkillableFor2Seconds()
@@ -149,8 +153,7 @@ public class DriveTests : GameTest
         // Past 90 with a video loaded, only the lost last life hides the continue.
         Do("wait 1.7");
         AdMob.Instance.RequestRewardedVideo();
-        DropUnderTheRoad();
-        Do("wait 0.5");
+        CrashUnderTheRoad();
         Assert.Contains("YOU CRASHED", Screen);
         Assert.DoesNotContain("WatchToPlayFunc", Screen);
     }
@@ -162,8 +165,7 @@ public class DriveTests : GameTest
         Do("LoadLevel");
         // Under the road at 95, the car crashes before the request past 90 is made.
         Car.z = 95;
-        DropUnderTheRoad();
-        Do("wait 0.5");
+        CrashUnderTheRoad();
         Assert.Contains("YOU CRASHED", Screen);
         Assert.DoesNotContain("WatchToPlayFunc", Screen);
     }
@@ -187,8 +189,7 @@ public class DriveTests : GameTest
     {
         CrashPast400();
         Do("WatchToPlayFunc", "wait 2.1");
-        DropUnderTheRoad();
-        Do("wait 0.5");
+        CrashUnderTheRoad();
         Assert.Equal(0, Car.CarHealth);
         Assert.DoesNotContain("ad shown: interstitial", Do("Restart"));
         Assert.True(Car.z < 1 && Car.CarHealth == 2 && Time.timeScale == 1f);
