@@ -27,8 +27,6 @@ public class PlayerMove : MonoBehaviour
 
     void Update()
     {
-        float speed1 = Time.deltaTime;
-
         y = GetComponent<Rigidbody>().position.y;
 
         if(Unkillable > 0f)
@@ -72,7 +70,7 @@ public class PlayerMove : MonoBehaviour
             }
         }
 
-        z += speed1 * speed;
+        z += Time.deltaTime * speed;
     }
 
     public void MoveX()
