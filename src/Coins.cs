@@ -17,8 +17,7 @@ public class Coins : MonoBehaviour {
 
     // Update is called once per frame
     void Update () {
-        Vector3 A = transform.position;
-        if ((A.y == -10f) && (IsDown == false))
+        if ((transform.position.y == -10f) && (IsDown == false))
         {
             IsDown = true;
         }
