@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class WheelRotation : MonoBehaviour
 {
-	private float WhellAngle;
+	private float WheelAngle;
 
     void Update ()
     {
-		WhellAngle = PlayerMove.Instance.z * 80;
+		WheelAngle = PlayerMove.Instance.z * 80;
 
-		transform.rotation = Quaternion.Euler(WhellAngle, 0f, 0f);
+		transform.rotation = Quaternion.Euler(WheelAngle, 0f, 0f);
 	}
 }
